@@ -677,6 +677,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
             var userTestCategoryStatistics = await _userTestCategoryStatisticsAdminAppService.InsertAsync(new UserTestCategoryStatisticsCreateDto
             {
                 CategoryId = categoryId,
+                ChannelId = args.ChannelId,
                 Date = startDateInt,
                 Level = level,
                 TotalRating = averageRating,

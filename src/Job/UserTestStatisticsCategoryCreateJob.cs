@@ -311,10 +311,10 @@ public class UserTestStatisticsCategoryCreateJob : IJob
         // produces no statistics.
         switch (test.CompleteType)
         {
-            case Enum.CompleteType.CompleteByOne:
+            case Enum.CompleteType.CompleteOne:
                 await UserTestResultSignalDealCompleteOne(testResults, test, questions);
                 break;
-            case Enum.CompleteType.CompletyByAllQuestions:
+            case Enum.CompleteType.CompleteAll:
                 await UsetTestResultSignalDealAllQuestions(testResults, test, questions);
                 break;
         }
@@ -354,12 +354,12 @@ public class UserTestStatisticsCategoryCreateJob : IJob
         switch (answer.Answer.Type)
         {
 
-            case Enum.QuestionAnswerGroupType.Assemble:
+            case Enum.QuestionAnswerGroupType.CorrectOrder:
                 {
                     switch (answer.Answer.AnswerType)
                     {
                         //多选全部匹配
-                        case Enum.QuestionAnswerType.MultipleSelectAllMatching:
+                        case Enum.QuestionAnswerType.TheSameSelection:
                             {
                                 // The result and the statistics row are never read afterwards. The
                                 // insert is called only for its side effect.
@@ -376,13 +376,13 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
 
                                 break;
                             }
                         //连续匹配（顺序有关）
-                        case Enum.QuestionAnswerType.ConsecutiveMatching:
+                        case Enum.QuestionAnswerType.TheSameOrderSelection:
                             {
                                 // This answer type uses an order-aware comparison of the groups.
                                 var isRight = answerIds.AreSameWithInnerOrder(result.AnswerItems);
@@ -394,12 +394,12 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
                                 break;
                             }
                         //多选任意匹配
-                        case Enum.QuestionAnswerType.MultipleSelectAnyMatching:
+                        case Enum.QuestionAnswerType.TheSameOneQuestionMultipleSelection:
                             {
                                 // This answer type compares the groups including item counts.
                                 var isRight = answerIds.AreEquivalentWithCounts(result.AnswerItems);
@@ -411,7 +411,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
                                 break;
                             }
@@ -419,12 +419,12 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                     break;
 
                 }
-            case Enum.QuestionAnswerGroupType.Single:
+            case Enum.QuestionAnswerGroupType.ExactMatch:
                 {
                     switch (answer.Answer.AnswerType)
                     {
                         //排序题
-                        case Enum.QuestionAnswerType.Sort:
+                        case Enum.QuestionAnswerType.TheSameSelection:
                             {
 
                                 // Sort questions require the same order throughout.
@@ -437,13 +437,13 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
 
                                 break;
                             }
                         //单选匹配
-                        case Enum.QuestionAnswerType.SingleMatch:
+                        case Enum.QuestionAnswerType.TheSameOrderSelection:
                             {
                                 // A single match requires identical groups.
                                 var isRight = answerIds.AreIdentical(result.AnswerItems);
@@ -455,13 +455,13 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
 
                                 break;
                             }
                         //判断匹配
-                        case Enum.QuestionAnswerType.JudgeMatch:
+                        case Enum.QuestionAnswerType.TheSameOneQuestionMultipleSelection:
                             {
                                 // A judge match compares the groups by count.
                                 var isRight = answerIds.AreSameByCount(result.AnswerItems);
@@ -473,7 +473,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     Date = testResults.Date,
                                     IsRight = isRight,
                                     TotalRating = score,
-                                    UserTestId = testResults.Id
+                                    UserTestId = testResults.UserTestId
                                 });
 
                                 break;
@@ -527,12 +527,12 @@ public class UserTestStatisticsCategoryCreateJob : IJob
             switch (answer.Answer.Type)
             {
 
-                case Enum.QuestionAnswerGroupType.Assemble:
+                case Enum.QuestionAnswerGroupType.CorrectOrder:
                     {
                         switch (answer.Answer.AnswerType)
                         {
                             //多选全部匹配
-                            case Enum.QuestionAnswerType.MultipleSelectAllMatching:
+                            case Enum.QuestionAnswerType.TheSameSelection:
                                 {
 
                                     var isRight = answerIds.AreEquivalent(result.AnswerItems);
@@ -551,7 +551,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     break;
                                 }
                             //连续匹配（顺序有关）
-                            case Enum.QuestionAnswerType.ConsecutiveMatching:
+                            case Enum.QuestionAnswerType.TheSameOrderSelection:
                                 {
                                     var isRight = answerIds.AreSameWithInnerOrder(result.AnswerItems);
                                     var score = CalculateProficiency(isRight, result.TryTimes, result.UsedTime, test.Config.MaxTime);
@@ -565,7 +565,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     break;
                                 }
                             //多选任意匹配
-                            case Enum.QuestionAnswerType.MultipleSelectAnyMatching:
+                            case Enum.QuestionAnswerType.TheSameOneQuestionMultipleSelection:
                                 {
                                     var isRight = answerIds.AreEquivalentWithCounts(result.AnswerItems);
 
@@ -585,12 +585,12 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                         break;
 
                     }
-                case Enum.QuestionAnswerGroupType.Single:
+                case Enum.QuestionAnswerGroupType.ExactMatch:
                     {
                         switch (answer.Answer.AnswerType)
                         {
                             //排序题
-                            case Enum.QuestionAnswerType.Sort:
+                            case Enum.QuestionAnswerType.TheSameSelection:
                                 {
 
                                     var isRight = answerIds.AreSameInOrder(result.AnswerItems);
@@ -607,7 +607,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     break;
                                 }
                             //单选匹配
-                            case Enum.QuestionAnswerType.SingleMatch:
+                            case Enum.QuestionAnswerType.TheSameOrderSelection:
                                 {
 
                                     var isRight = answerIds.AreIdentical(result.AnswerItems);
@@ -625,7 +625,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                                     break;
                                 }
                             //判断匹配
-                            case Enum.QuestionAnswerType.JudgeMatch:
+                            case Enum.QuestionAnswerType.TheSameOneQuestionMultipleSelection:
                                 {
                                     var isRight = answerIds.AreSameByCount(result.AnswerItems);
 
@@ -659,7 +659,7 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                 Date = testResults.Date,
                 IsRight = isAllRight,
                 TotalRating = totalRating / count,
-                UserTestId = testResults.Id
+                UserTestId = testResults.UserTestId
             });
         }
     }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Volo.Abp.MultiTenancy;
 using Volo.Abp.Uow;
-using static QuaviNia.TaldeTia.AIStudy.Permissions.AIStudyPermissions;
 using QuaviNia.TaldeTia.AIStudy.Test;
 using QuaviNia.TaldeTia.AIStudy.Tasks.Dtos;
 using QuaviNia.TaldeTia.AIStudy.Test.Interface;
@@ -17,7 +16,6 @@ using QuaviNia.TaldeTia.Helper;
 using QuaviNia.TaldeTia.Site.Site;
 using QuaviNia.TaldeTia.AIStudy.Test.Admin.Dtos;
 using QuaviNia.TaldeTia.AIStudy.Test.Dtos;
-using QuaviNia.TaldeTia.AIStudy.Analytics.Common;
 using QuaviNia.TaldeTia.AIStudy.Helper;
 using QuaviNia.TaldeTia.AIStudy.Enum;
 using Quartz.Util;
@@ -168,8 +166,8 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                     {
                         ChannelId = args.ChannelId,
 
-                        EndDate = startDate,
-                        StartDate = endDate,
+                        EndDate = endDate,
+                        StartDate = startDate,
                         PageIndex = pageIndex,
                         PageSize = 100
                     });
@@ -283,14 +281,14 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                 answerIds.Add(a.AnswerItems);
             }
 
-            // Simple and Complex questions use different comparison helpers for the same
+            // CorrectOrder and ExactMatch questions use different comparison helpers for the same
             // AnswerType. Keep the pairs together when adding a type.
             switch (answer.Answer.Type)
             {
-                case QuestionAnswerGroupType.Simple:
+                case QuestionAnswerGroupType.CorrectOrder:
                     switch (answer.Answer.AnswerType)
                     {
-                        case QuestionAnswerType.Multiple:
+                        case QuestionAnswerType.TheSameSelection:
                             //无序：A,B,C为 B,A,C 相同
                             bool isRightA1 = ListComparisonHelper.AreEquivalent(answerIds, result.AnswerItems);
 
@@ -303,10 +301,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightA1,
                                 TotalRating = scoreA1,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
                             break;
-                        case QuestionAnswerType.Sequence:
+                        case QuestionAnswerType.TheSameOrderSelection:
                             //有序 ：A,B,C 和 A,D,B 为不相同
                             bool isRightB2 = ListComparisonHelper.AreSameWithInnerOrder(answerIds, result.AnswerItems);
 
@@ -320,10 +318,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightB2,
                                 TotalRating = scoreB2,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
                             break;
-                        case QuestionAnswerType.Countdown:
+                        case QuestionAnswerType.TheSameOneQuestionMultipleSelection:
                             //判断数量 A,B,C B,A,C 为相同 ， A,C,C A,B,C 不相同 
                             bool isRightC3 = ListComparisonHelper.AreEquivalentWithCounts(answerIds, result.AnswerItems);
 
@@ -335,15 +333,15 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightC3,
                                 TotalRating = scoreC3,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
                             break;
                     }
                     break;
-                case QuestionAnswerGroupType.Complex:
+                case QuestionAnswerGroupType.ExactMatch:
                     switch (answer.Answer.AnswerType)
                     {
-                        case QuestionAnswerType.Multiple:
+                        case QuestionAnswerType.TheSameSelection:
                             bool isRightA1 = ListComparisonHelper.AreSameInOrder(answerIds, result.AnswerItems);
                             //计算熟练分
                             double scoreA1 = CalculateProficiency(isRightA1, result.TryTimes, result.UsedTime, test.Config.MaxTime);
@@ -353,10 +351,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightA1,
                                 TotalRating = scoreA1,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
                             break;
-                        case QuestionAnswerType.Sequence:
+                        case QuestionAnswerType.TheSameOrderSelection:
 
                             bool isRightB2 = ListComparisonHelper.AreIdentical(answerIds, result.AnswerItems);
                             //计算熟练分
@@ -367,12 +365,12 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightB2,
                                 TotalRating = scoreB2,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
 
 
                             break;
-                        case QuestionAnswerType.Countdown:
+                        case QuestionAnswerType.TheSameOneQuestionMultipleSelection:
 
                             bool isRightC3 = ListComparisonHelper.AreSameByCount(answerIds, result.AnswerItems);
                             //计算熟练分
@@ -383,7 +381,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 Date = testResults.Date,
                                 IsRight = isRightC3,
                                 TotalRating = scoreC3,
-                                UserTestId = testResults.Id,
+                                UserTestId = testResults.UserTestId,
                             });
 
                             break;
@@ -435,10 +433,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                 switch (answer.Answer.Type)
                 {
 
-                    case QuestionAnswerGroupType.Simple:
+                    case QuestionAnswerGroupType.CorrectOrder:
                         switch (answer.Answer.AnswerType)
                         {
-                            case QuestionAnswerType.Multiple:
+                            case QuestionAnswerType.TheSameSelection:
                                 //无序：A,B,C为 B,A,C 相同
                                 bool isRightA1 = ListComparisonHelper.AreEquivalent(answerIds, result.AnswerItems);
 
@@ -452,7 +450,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 totalRating += scoreA1;
                                 count++;
                                 break;
-                            case QuestionAnswerType.Sequence:
+                            case QuestionAnswerType.TheSameOrderSelection:
 
                                 //有序 ：A,B,C 和 A,D,B 为不相同
                                 bool isRightB2 = ListComparisonHelper.AreSameWithInnerOrder(answerIds, result.AnswerItems);
@@ -467,7 +465,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 totalRating += scoreB2;
                                 count++;
                                 break;
-                            case QuestionAnswerType.Countdown:
+                            case QuestionAnswerType.TheSameOneQuestionMultipleSelection:
 
                                 //判断数量 A,B,C B,A,C 为相同 ， A,C,C A,B,C 不相同 
                                 bool isRightC3 = ListComparisonHelper.AreEquivalentWithCounts(answerIds, result.AnswerItems);
@@ -484,10 +482,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 break;
                         }
                         break;
-                    case QuestionAnswerGroupType.Complex:
+                    case QuestionAnswerGroupType.ExactMatch:
                         switch (answer.Answer.AnswerType)
                         {
-                            case QuestionAnswerType.Multiple:
+                            case QuestionAnswerType.TheSameSelection:
                                 bool isRightA1 = ListComparisonHelper.AreSameInOrder(answerIds, result.AnswerItems);
                                 //计算熟练分
                                 double scoreA1 = CalculateProficiency(isRightA1, result.TryTimes, result.UsedTime, test.Config.MaxTime);
@@ -499,7 +497,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 totalRating += scoreA1;
                                 count++;
                                 break;
-                            case QuestionAnswerType.Sequence:
+                            case QuestionAnswerType.TheSameOrderSelection:
 
                                 bool isRightB2 = ListComparisonHelper.AreIdentical(answerIds, result.AnswerItems);
 
@@ -513,7 +511,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                                 totalRating += scoreB2;
                                 count++;
                                 break;
-                            case QuestionAnswerType.Countdown:
+                            case QuestionAnswerType.TheSameOneQuestionMultipleSelection:
 
                                 bool isRightC3 = ListComparisonHelper.AreSameByCount(answerIds, result.AnswerItems);
 
@@ -541,7 +539,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                     Date = testResults.Date,
                     IsRight = isAllRight,
                     TotalRating = totalRating / count,
-                    UserTestId = testResults.Id,
+                    UserTestId = testResults.UserTestId,
                 });
             }
         }
