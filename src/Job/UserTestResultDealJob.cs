@@ -105,9 +105,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                 await UserTestResultDeal();
 
                 // Daily category rows are built from the statistics inserted by the previous step,
-                // so the order of these two calls matters. The weekly summary method is not called
-                // from Execute.
+                // and weekly rows average those daily rows, so the order of these calls matters.
                 await UserTestStatisticsCategoryDeal();
+
+                await UserTestStatisticsCategoryWeekDeal();
 
                 _logger.LogInformation("-----用户测试题目结果处理结束！");
             }

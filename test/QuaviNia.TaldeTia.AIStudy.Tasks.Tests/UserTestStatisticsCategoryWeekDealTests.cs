@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Extensions.DependencyInjection;
 using QuaviNia.TaldeTia.AIStudy.Enum;
 using QuaviNia.TaldeTia.AIStudy.Tasks.Job;
 using QuaviNia.TaldeTia.AIStudy.Test;
 using QuaviNia.TaldeTia.UserRelation.Baby;
-using Volo.Abp.MultiTenancy;
 using Xunit;
 using static QuaviNia.TaldeTia.AIStudy.Tasks.Tests.TaskHost;
 
@@ -30,12 +28,7 @@ public class UserTestStatisticsCategoryWeekDealTests
             Daily(withBaby, 20261207, 1, ChannelId),
             Daily(withoutBaby, 20261204, 1, ChannelId));
 
-        // The weekly step is not part of Execute: a caller runs it after Execute, for the tenant.
-        using (host.Services.GetRequiredService<ICurrentTenant>().Change(TenantId))
-        {
-            var job = await host.RunAsync<UserTestResultDealJob>();
-            await job.UserTestStatisticsCategoryWeekDeal();
-        }
+        await host.RunAsync<UserTestResultDealJob>();
 
         Assert.Equal(new[]
         {
