@@ -381,31 +381,30 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
             if (results == null || !results.Any())
                 return;
 
-            // One statistics row is inserted per result in the loop. Each row's counters only ever
-            // hold that one result, because they are reset on every pass.
+            // isAllRight turns true as soon as any one answer is right. It does not require
+            // all answers to be right.
+            var isAllRight = false;
+
+            var rightCount = 0;
+            var count = 0;
+
+            double totalRating = 0;
+
+            // The counters above add up every answered question, and one statistics row is
+            // inserted for the whole test result after the loop.
             foreach (var result in results)
             {
                 var answer = questionsList.FirstOrDefault(x => x.Id == result.Id);
 
-                // An unmatched question ends processing of the whole test result, not just this
-                // item. Rows already inserted for earlier items stay.
+                // An unmatched question is skipped; the other items are still counted.
                 if (answer == null)
-                    return;
+                    continue;
 
                 var answerIds = new List<List<Guid>>();
                 foreach (var a in answer.Answer.Answers)
                 {
                     answerIds.Add(a.AnswerItems);
                 }
-
-                // isAllRight turns true as soon as any one answer is right. It does not require
-                // all answers to be right.
-                var isAllRight = false;
-
-                var rightCount = 0;
-                var count = 0;
-
-                double totalRating = 0;
 
                 switch (answer.Answer.Type)
                 {
@@ -524,20 +523,20 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                         }
                         break;
                 }
-
-                // rightCount and count are ints, so this is integer division: the percentage is
-                // 100 only when every counted answer was right, otherwise 0.
-                var correctPercent = count == 0 ? 0 : (rightCount / count) * 100;
-
-                var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto
-                {
-                    CorrectPercent = correctPercent,
-                    Date = testResults.Date,
-                    IsRight = isAllRight,
-                    TotalRating = totalRating / count,
-                    UserTestId = testResults.UserTestId
-                });
             }
+
+            // An answer type not listed in the switches is not counted, so a result with none
+            // counted gets percent 0 and rating 0.
+            var correctPercent = count == 0 ? 0 : ((double)rightCount) / count * 100;
+
+            var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto
+            {
+                CorrectPercent = correctPercent,
+                Date = testResults.Date,
+                IsRight = isAllRight,
+                TotalRating = count == 0 ? 0 : totalRating / count,
+                UserTestId = testResults.UserTestId
+            });
         }
 
         /// <summary>

@@ -205,24 +205,22 @@ public class UserTestStatisticsCategoryCreateJob : IJob
             // All pages and inserts of one run share a single unit of work.
             using (_unitOfWorkManager.Begin())
             {
-                // Both bounds stay 0 unless they are computed from last week below.
+                // Both bounds are computed from the week before DealDate's week, or before
+                // today's when DealDate is not set.
                 int startDate = 0;
                 int endDate = 0;
-                if (!args.DealDate.HasValue)
-                {
-                    // 获取上一周的日期
-                    DateTime now = DateTime.Now;
-                    // DayOfWeek counts Sunday as 0. On a Wednesday this subtracts 3 + 6 = 9 days,
-                    // which lands on the previous week's Monday.
-                    DateTime lastWeekMonday = now.AddDays(-(int)now.DayOfWeek - 6);
-                    DateTime lastWeekSunday = lastWeekMonday.AddDays(6);
+                // 获取上一周的日期
+                DateTime now = args.DealDate?.ToDateTime(TimeOnly.MinValue) ?? DateTime.Now;
+                // DayOfWeek counts Sunday as 0, so (DayOfWeek + 6) % 7 days go back to this
+                // week's Monday and 7 more to the previous week's Monday, on a Sunday as well.
+                DateTime lastWeekMonday = now.AddDays(-(((int)now.DayOfWeek + 6) % 7) - 7);
+                DateTime lastWeekSunday = lastWeekMonday.AddDays(6);
 
-                    // The yyyyMMdd integers compare in calendar order, so the page request can
-                    // filter the range numerically. For example, a later day always gives a larger
-                    // number.
-                    startDate = int.Parse(lastWeekMonday.ToString("yyyyMMdd"));
-                    endDate = int.Parse(lastWeekSunday.ToString("yyyyMMdd"));
-                }
+                // The yyyyMMdd integers compare in calendar order, so the page request can
+                // filter the range numerically. For example, a later day always gives a larger
+                // number.
+                startDate = int.Parse(lastWeekMonday.ToString("yyyyMMdd"));
+                endDate = int.Parse(lastWeekSunday.ToString("yyyyMMdd"));
 
                 // Pages are 1-based, and PageSize 100 here must match the 100 in the "more data"
                 // check below.
@@ -499,14 +497,23 @@ public class UserTestStatisticsCategoryCreateJob : IJob
             return;
         }
 
-        // Each answered question gets its own statistics row, because the counters below are reset
-        // and the insert runs inside this loop.
+        //是否做对题目
+        bool isAllRight = false;
+        //做对数量
+        int rightCount = 0;
+        //总题数
+        int count = 0;
+        //总熟练度
+        double totalRating = 0.0d;
+
+        // The counters above add up every answered question, and one statistics row is inserted
+        // for the whole test result after this loop.
         foreach (var result in results)
         {
             var answer = questionsList.FirstOrDefault(x => x.Id == result.Id);
             if (answer == null)
             {
-                return;
+                continue;
             }
             // The answer groups are rebuilt for each result, because each result may refer to a
             // different question.
@@ -516,14 +523,6 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                 answerIds.Add(a.AnswerItems);
             }
 
-            //是否做对题目
-            bool isAllRight = false;
-            //做对数量
-            int rightCount = 0;
-            //总题数
-            int count = 0;
-            //总熟练度
-            double totalRating = 0.0d;
             switch (answer.Answer.Type)
             {
 
@@ -646,21 +645,20 @@ public class UserTestStatisticsCategoryCreateJob : IJob
 
                     }
             }
-
-            // count is at most 1 here, so rightCount / count is 0 or 1 and the percent is 0 or
-            // 100, matching the single-answer path.
-            var correctPercent = count == 0 ? 0 : ((rightCount / count) * 100);
-
-            // An answer type not listed in the switches leaves count at 0. That produces a row
-            // with percent 0 and IsRight false.
-            var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto()
-            {
-                CorrectPercent = correctPercent,
-                Date = testResults.Date,
-                IsRight = isAllRight,
-                TotalRating = totalRating / count,
-                UserTestId = testResults.UserTestId
-            });
         }
+
+        // The percent is the share of counted answers that were right.
+        var correctPercent = count == 0 ? 0 : ((double)rightCount) / count * 100;
+
+        // An answer type not listed in the switches is not counted. With none counted the row
+        // has percent 0, rating 0 and IsRight false.
+        var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto()
+        {
+            CorrectPercent = correctPercent,
+            Date = testResults.Date,
+            IsRight = isAllRight,
+            TotalRating = count == 0 ? 0 : totalRating / count,
+            UserTestId = testResults.UserTestId
+        });
     }
 }

@@ -135,10 +135,10 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                 if (args.DealDate == null)
                 {
                     var today = DateTime.Now;
-                    // Sunday has DayOfWeek 0 and Monday 1, so this goes back DayOfWeek + 6 days.
-                    // Run on a Monday, it goes back 7 days to the previous Monday. Run on a
-                    // Sunday, it goes back 6 days to the Monday of that same week.
-                    DateTime lastWeekMonday = today.AddDays(-(int)today.DayOfWeek - 6);
+                    // Sunday has DayOfWeek 0 and Monday 1, so (DayOfWeek + 6) % 7 days go back to
+                    // this week's Monday and 7 more to the previous Monday. Run on a Sunday, it
+                    // goes back 13 days.
+                    DateTime lastWeekMonday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7) - 7);
                     DateTime lastWeekSunday = lastWeekMonday.AddDays(6);
                     // In yyyyMMdd form the year comes before the month and the month before the
                     // day, so these ints sort in calendar order and can be compared as plain
@@ -151,7 +151,7 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                     // DealDate is taken at midnight, and the same Monday-to-Sunday rule as above
                     // is applied to that date.
                     var dataDate = args.DealDate == null ? DateTime.Now : args.DealDate.GetValueOrDefault().ToDateTime(TimeOnly.MinValue);
-                    DateTime lastWeekMonday = dataDate.AddDays(-(int)dataDate.DayOfWeek - 6);
+                    DateTime lastWeekMonday = dataDate.AddDays(-(((int)dataDate.DayOfWeek + 6) % 7) - 7);
                     DateTime lastWeekSunday = lastWeekMonday.AddDays(6);
                     startDate = int.Parse(lastWeekMonday.ToString("yyyyMMdd"));
                     endDate = int.Parse(lastWeekSunday.ToString("yyyyMMdd"));
@@ -406,29 +406,27 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
                 return;
             }
 
-            // One statistics row is inserted for each answer item, all under the same UserTestId
-            // and Date.
+            // These counters add up every answer item, and one statistics row is inserted for the
+            // whole test result after the loop: count is the number of items whose AnswerType
+            // matched.
+            var isAllRight = false;
+            var rightCount = 0;
+            var count = 0;
+            double totalRating = 0;
             foreach (var result in results)
             {
                 var answer = questionsList.FirstOrDefault(x => x.Id == result.Id);
                 if (answer == null)
                 {
-                    // A result whose question id is not found ends the whole method, so the items
-                    // after it get no row.
-                    return;
+                    // A result whose question id is not found is skipped; the items after it are
+                    // still counted.
+                    continue;
                 }
                 List<List<Guid>> answerIds = new List<List<Guid>>();
                 foreach (var a in answer.Answer.Answers)
                 {
                     answerIds.Add(a.AnswerItems);
                 }
-                // These counters are reset for every item, so each row covers one item: count is 1
-                // when the AnswerType matched and 0 otherwise.
-                var isAllRight = false;
-                var rightCount = 0;
-                var count = 0;
-                double totalRating = 0;
-
 
                 switch (answer.Answer.Type)
                 {
@@ -530,18 +528,17 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Job
 
 
                 }
-                // The count check keeps the percentage from dividing by zero. For a single matched
-                // item, the value is 100 or 0.
-                var correctPercent = count == 0 ? 0 : ((double)rightCount) / count * 100;
-                var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto
-                {
-                    CorrectPercent = correctPercent,
-                    Date = testResults.Date,
-                    IsRight = isAllRight,
-                    TotalRating = totalRating / count,
-                    UserTestId = testResults.UserTestId,
-                });
             }
+            // The count checks keep the percentage and the rating from dividing by zero.
+            var correctPercent = count == 0 ? 0 : ((double)rightCount) / count * 100;
+            var userTestStatistics = await _userTestStatisticsAdminAppService.InsertAsync(new UserTestStatisticsCreateDto
+            {
+                CorrectPercent = correctPercent,
+                Date = testResults.Date,
+                IsRight = isAllRight,
+                TotalRating = count == 0 ? 0 : totalRating / count,
+                UserTestId = testResults.UserTestId,
+            });
         }
         /// <summary>
         /// 计算熟练分（动态权重版）

@@ -15,26 +15,15 @@ namespace QuaviNia.TaldeTia.AIStudy.Tasks.Tests;
 public class LastWeekJobsTests
 {
     [Theory]
-    [InlineData(null, false)]
-    [InlineData("2026-12-09", true)]
-    public async Task UserTestStatisticsCategoryCreateJobScoresLastWeekUnlessDealDateIsSet(string dealDate, bool scoresAll)
+    [InlineData(typeof(UserTestStatisticsCategoryCreateJob), null)]
+    [InlineData(typeof(UserTestStatisticsCategoryCreateJob), "2026-12-13")]
+    [InlineData(typeof(UserTestStatisticsCategoryWeekCreateJob), null)]
+    [InlineData(typeof(UserTestStatisticsCategoryWeekCreateJob), "2026-12-13")]
+    public async Task ScoresTheWeekBeforeDealDateOrToday(Type job, string dealDate)
     {
-        // With a DealDate the job applies no date bounds.
+        // 2026-12-13 is a Sunday: the week before is still the one before its own week.
         var monday = dealDate == null ? LastWeekMonday() : new DateTime(2026, 11, 30);
-        var (host, days) = await RunAroundWeekAsync<UserTestStatisticsCategoryCreateJob>(dealDate, monday);
-        using (host)
-        {
-            Assert.Equal(scoresAll ? days : days[1..3], Scored(host));
-        }
-    }
-
-    [Theory]
-    [InlineData(null)]
-    [InlineData("2026-12-09")]
-    public async Task UserTestStatisticsCategoryWeekCreateJobScoresTheWeekBefore(string dealDate)
-    {
-        var monday = dealDate == null ? LastWeekMonday() : new DateTime(2026, 11, 30);
-        var (host, days) = await RunAroundWeekAsync<UserTestStatisticsCategoryWeekCreateJob>(dealDate, monday);
+        var (host, days) = await RunAroundWeekAsync(job, dealDate, monday);
         using (host)
         {
             Assert.Equal(days[1..3], Scored(host));
@@ -46,14 +35,14 @@ public class LastWeekJobsTests
     /// </summary>
     private static DateTime LastWeekMonday()
     {
-        return DateTime.Now.Date.AddDays(-(int)DateTime.Now.DayOfWeek - 6);
+        return DateTime.Now.Date.AddDays(-(((int)DateTime.Now.DayOfWeek + 6) % 7) - 7);
     }
 
     /// <summary>
     /// Adds a right answer on the Sunday before the week, its Monday, its Sunday and the Monday
     /// after, then runs the job.
     /// </summary>
-    private static async Task<(TaskHost, int[])> RunAroundWeekAsync<TJob>(string dealDate, DateTime monday) where TJob : Quartz.IJob
+    private static async Task<(TaskHost, int[])> RunAroundWeekAsync(Type job, string dealDate, DateTime monday)
     {
         var host = new TaskHost(new { TenantId, ChannelId, DealDate = dealDate });
         var item = Guid.NewGuid();
@@ -65,7 +54,7 @@ public class LastWeekJobsTests
             host.AddResult(Guid.NewGuid(), test, day, Answer(question, 1, 5, item));
         }
 
-        await host.RunAsync<TJob>();
+        await host.RunAsync(job);
         return (host, days);
     }
 

@@ -66,6 +66,32 @@ public class ScoringRulesTests
     }
 
     /// <summary>
+    /// A complete-all result gets one row over its answers: a question not in the test is skipped,
+    /// and an answer type that no rule handles counts nothing.
+    /// </summary>
+    [Theory]
+    [MemberData(nameof(AllJobs))]
+    public async Task CompleteAllAveragesItsAnswersInOneRow(Type job)
+    {
+        using var host = new TaskHost(JobParam);
+        var test = host.AddTest(CompleteType.CompleteAll, 10);
+        var question = host.AddQuestion(test, QuestionAnswerGroupType.CorrectOrder, QuestionAnswerType.TheSameSelection, [Items[0]]);
+        var unhandled = host.AddQuestion(test, QuestionAnswerGroupType.CorrectOrder, (QuestionAnswerType)9, [Items[0]]);
+        host.AddResult(Guid.NewGuid(), test, 20261201, Answer(question, 1, 0, Items[0]), Answer(Guid.NewGuid(), 1, 0, Items[0]), Answer(question, 1, 0, Items[1]));
+        host.AddResult(Guid.NewGuid(), test, 20261202, Answer(unhandled, 1, 0, Items[0]));
+
+        await host.RunAsync(job);
+
+        Assert.Equal(new[] { (true, 50d, 0.5), (false, 0d, 0d) },
+            host.Rows<UserTestStatistics>().OrderBy(x => x.Date).Select(x => (x.IsRight, x.CorrectPercent, x.TotalRating)));
+    }
+
+    public static IEnumerable<object[]> AllJobs()
+    {
+        return Jobs.Select(job => new object[] { job });
+    }
+
+    /// <summary>
     /// The last-week jobs cannot score a right answer without a positive MaxTime: the error is
     /// logged and ends the run. UserTestResultDealJob then leaves time out of the score.
     /// </summary>

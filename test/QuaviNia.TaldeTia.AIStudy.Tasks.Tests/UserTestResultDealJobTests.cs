@@ -23,7 +23,7 @@ public class UserTestResultDealJobTests
         var testB = host.AddTest(CompleteType.CompleteAll, 10, k1, k2);
         var qB1 = host.AddQuestion(testB, QuestionAnswerGroupType.ExactMatch, QuestionAnswerType.TheSameSelection, [I1], [I2]);
         var qB2 = host.AddQuestion(testB, QuestionAnswerGroupType.CorrectOrder, QuestionAnswerType.TheSameOrderSelection, [I1, I2]);
-        // CompleteOne scores only the first answer; CompleteAll scores each answer.
+        // CompleteOne scores only the first answer; CompleteAll averages all its answers in one row.
         var ut1 = host.AddResult(u1, testA, 20261207, Answer(qA, 1, 0, I2, I1), Answer(qA, 1, 0, I3));
         var ut2 = host.AddResult(u1, testB, 20261207, Answer(qB1, 1, 5, I1, I2), Answer(qB2, 1, 5, I2, I1));
         var ut3 = host.AddResult(u1, testA, 20261208, Answer(qA, 2, 10, I1));
@@ -40,8 +40,7 @@ public class UserTestResultDealJobTests
         Assert.Equal(new[]
         {
             (ut1, u1, testA, 20261207, true, 100d, 1d),
-            (ut2, u1, testB, 20261207, false, 0d, 0d),
-            (ut2, u1, testB, 20261207, true, 100d, 0.7071),
+            (ut2, u1, testB, 20261207, true, 50d, 0.3536),
             (ut3, u1, testA, 20261208, false, 0d, 0d),
             (ut5, u2, testA, 20261208, true, 100d, 0.1768),
         }.OrderBy(x => x.ToString()), statistics.Select(x => (x.UserTestId, x.UserId, x.TestId, x.Date, x.IsRight, x.CorrectPercent, Math.Round(x.TotalRating, 4))).OrderBy(x => x.ToString()));
@@ -50,7 +49,7 @@ public class UserTestResultDealJobTests
         Assert.All(daily, x => Assert.Equal((TenantId, ChannelId), (x.TenantId.Value, x.ChannelId)));
         Assert.Equal(new[]
         {
-            (u1, k1, 20261207, ProficiencyLevel.IntermediateUnmastered, 0.569),
+            (u1, k1, 20261207, ProficiencyLevel.IntermediateMastered, 0.6768),
             (u1, k2, 20261207, ProficiencyLevel.BeginnerMastered, 0.3536),
             (u1, k1, 20261208, ProficiencyLevel.BeginnerUnmastered, 0d),
             (u2, k1, 20261208, ProficiencyLevel.BeginnerMastered, 0.1768),
@@ -58,7 +57,7 @@ public class UserTestResultDealJobTests
 
         await host.RunAsync<UserTestResultDealJob>();
 
-        Assert.Equal(5, host.Rows<UserTestStatistics>().Count);
+        Assert.Equal(4, host.Rows<UserTestStatistics>().Count);
     }
 
     [Theory]
