@@ -207,8 +207,6 @@ public class UserTestStatisticsCategoryCreateJob : IJob
             {
                 // Both bounds are computed from the week before DealDate's week, or before
                 // today's when DealDate is not set.
-                int startDate = 0;
-                int endDate = 0;
                 // 获取上一周的日期
                 DateTime now = args.DealDate?.ToDateTime(TimeOnly.MinValue) ?? DateTime.Now;
                 // DayOfWeek counts Sunday as 0, so (DayOfWeek + 6) % 7 days go back to this
@@ -219,8 +217,8 @@ public class UserTestStatisticsCategoryCreateJob : IJob
                 // The yyyyMMdd integers compare in calendar order, so the page request can
                 // filter the range numerically. For example, a later day always gives a larger
                 // number.
-                startDate = int.Parse(lastWeekMonday.ToString("yyyyMMdd"));
-                endDate = int.Parse(lastWeekSunday.ToString("yyyyMMdd"));
+                int startDate = int.Parse(lastWeekMonday.ToString("yyyyMMdd"));
+                int endDate = int.Parse(lastWeekSunday.ToString("yyyyMMdd"));
 
                 // Pages are 1-based, and PageSize 100 here must match the 100 in the "more data"
                 // check below.
